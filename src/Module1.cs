@@ -48,10 +48,10 @@ internal static partial class Module1
 	internal static ObjectHandleSlot ObjectSlot;
 
 	[FixedAddressValueType]
-	internal static unsafe delegate*<void>* StateBuffer;
+	internal static unsafe void* StateBuffer;
 
 	[FixedAddressValueType]
-	internal static unsafe delegate*<void>* StateBufferCopy;
+	internal static unsafe void* StateBufferCopy;
 
 	/// <summary>
 	/// ThisCall passes the first pointer argument as the native object.
@@ -94,7 +94,6 @@ internal static partial class Module1
 	/// <summary>
 	/// These declarations name no library or entry point, so they cannot be bound as declared.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int release_native(void* ptr);
@@ -224,7 +223,6 @@ internal static partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int set_slot_value(int* dwTlsIndex, int lpTlsValue, int bProcessTeardown);
 
-	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int release_pointer(void* ptr);
@@ -243,22 +241,18 @@ internal static partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* get_slot_value(uint index, void* value);
 
-	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern int last_status();
 
-	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int query_release(NativeQuery* query);
 
-	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int query_cursor(NativeQuery* query, NativeCursor* cursor);
 
-	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* resolve_pointer(void* ptr);
@@ -908,12 +902,12 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool is_default_hosted_NI_module()
 	{
-		// Calls nb only when d() is false, then reads d() again so the result reflects that setup.
-		if (!d())
+		// Calls nb only when lv is not set yet, then reads it again so the result reflects that setup.
+		if (!is_domain_neutral())
 		{
 			nb();
 		}
-		return d();
+		return is_domain_neutral();
 	}
 
 	[DebuggerStepThrough]

@@ -13,7 +13,7 @@ internal struct NativeValue
     {
         // The argument order, target first and source second, is kept as Transfer received it.
         // Swapping the arguments would reverse the direction of the call.
-        Module1.a(target, source);
+        Module1.Transfer(target, source);
     }
 }
 
