@@ -20,6 +20,7 @@ public unsafe class Module1Tests
 		Assert.Equal(Priority.None, default(Priority));
 		Assert.Equal(3, (int)EBarcodeSymbology.Code128);
 		Assert.Equal(300, (int)EPrinterType.Printer300Dpi);
+		Assert.NotEqual(EInfoMode.SizeInPixels, EInfoMode.SizeInMils);
 	}
 
 	// Cell 40 wide and 50 high, gap 5, factors 1, margins 10: returns rows, columns, width, height.

@@ -281,7 +281,7 @@ namespace Pribevio.BarcodeGenerator
         /// <summary>
         /// Units to measure sizes are mils (1 mil = 1/1000 inch).
         /// </summary>
-        SizeInMils = 1,
+        SizeInMils = 0,
         /// <summary>
         /// Maximal capacity for repeated symbols.
         /// </summary>
