@@ -28,9 +28,11 @@ internal static class Program
 		Console.WriteLine("{0}: cell 40x50, gap 5, factors 1 and 1, margins 10", EBarcodeSymbology.Code128);
 		Console.WriteLine("rows {0}, columns {1}, width {2}, height {3}", words[14], words[15], words[12], words[13]);
 
-		Console.WriteLine("before unload: RegistrationCount {0}, kq {1}", Module1.RegistrationCount, Module1.kq);
+		Console.WriteLine("before unload: RegistrationCount {0}, LiveRegistrations {1}",
+			Module1.RegistrationCount, Module1.LiveRegistrations);
 		Module1.on_domain_unload(null, EventArgs.Empty);
-		Console.WriteLine("after unload: RegistrationCount {0}, kq {1}", Module1.RegistrationCount, Module1.kq);
+		Console.WriteLine("after unload: RegistrationCount {0}, LiveRegistrations {1}",
+			Module1.RegistrationCount, Module1.LiveRegistrations);
 		return 0;
 	}
 }

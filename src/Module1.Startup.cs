@@ -5,98 +5,99 @@ using System.Runtime.InteropServices;
 internal static partial class Module1
 {
 	/// <summary>
-	/// uint.MaxValue marks the not-set state. nb() sets lv; nothing sets lm.
+	/// uint.MaxValue marks the not-set state. set_default_domain_state() sets DefaultDomainState;
+	/// nothing sets ModuleHandlesState.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static uint lv = uint.MaxValue;
+	internal static uint DefaultDomainState = uint.MaxValue;
 
 	[FixedAddressValueType]
-	internal static uint lm = uint.MaxValue;
+	internal static uint ModuleHandlesState = uint.MaxValue;
 
 	/// <summary>
 	/// Set while the process-wide setup stands.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static bool kn;
+	internal static bool ProcessSetupDone;
 
 	/// <summary>
 	/// Set while the native setup stands.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static bool kp;
+	internal static bool NativeSetupDone;
 
 	/// <summary>
 	/// Set while the native setup came from the module start, so OnProcessExit resets the domain mode once.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static bool ky;
+	internal static bool DomainModeSet;
 
 	/// <summary>
 	/// Set once the default domain is entered.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static bool ko;
+	internal static bool DefaultDomainEntered;
 
 	[FixedAddressValueType]
-	internal static NativeState ls;
+	internal static NativeState SetupState;
 
 	/// <summary>
 	/// Live registrations.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static int kq;
+	internal static int LiveRegistrations;
 
 	/// <summary>
 	/// Begin, end and slot count of the process exit list. Native code puts its exit functions in it.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static unsafe void* li;
+	internal static unsafe void* ProcessExitList;
 
 	[FixedAddressValueType]
-	internal static unsafe void* lh;
+	internal static unsafe void* ProcessExitListEnd;
 
 	[FixedAddressValueType]
-	internal static uint lg;
+	internal static uint ProcessExitListSize;
 
-	internal static void nb()
+	internal static void set_default_domain_state()
 	{
-		lv = AppDomain.CurrentDomain.IsDefaultAppDomain() ? 1U : 0U;
+		DefaultDomainState = AppDomain.CurrentDomain.IsDefaultAppDomain() ? 1U : 0U;
 	}
 
 	/// <summary>
 	/// The process-wide setup is still to do: the process exit list is not allocated.
 	/// </summary>
-	internal static unsafe bool h()
+	internal static unsafe bool process_setup_pending()
 	{
-		return li == null;
+		return ProcessExitList == null;
 	}
 
 	/// <summary>
 	/// The native setup is still to do: the domain exit list is not allocated.
 	/// </summary>
-	internal static unsafe bool g()
+	internal static unsafe bool native_setup_pending()
 	{
-		return StateBuffer == null;
+		return DomainExitList == null;
 	}
 
 	/// <summary>
 	/// The default-domain setup.
 	/// </summary>
-	internal static void mr()
+	internal static void setup_default_domain()
 	{
-		init_NIHost_two_NI();
-		init_NIHost_two_NI_2();
-		kn = true;
-		kp = true;
-		ky = true;
-		ko = true;
-		ls = NativeState.Started;
+		init_process_exit_list();
+		init_domain_exit_list();
+		ProcessSetupDone = true;
+		NativeSetupDone = true;
+		DomainModeSet = true;
+		DefaultDomainEntered = true;
+		SetupState = NativeState.Started;
 	}
 
 	/// <summary>
 	/// The setup steps. Each callback writes its message to the module before it works.
 	/// </summary>
-	internal static unsafe void c(NativeModule* module)
+	internal static unsafe void run_setup_steps(NativeModule* module)
 	{
 		if (is_secondary_module_host_no_shutdown())
 		{
@@ -109,7 +110,7 @@ internal static partial class Module1
 	/// <summary>
 	/// The module start.
 	/// </summary>
-	internal static unsafe void c()
+	internal static unsafe void module_start()
 	{
 		NativeModule module;
 		construct_module(&module);
@@ -123,7 +124,7 @@ internal static partial class Module1
 		}
 	}
 
-	internal static unsafe void a(delegate*<void> hook)
+	internal static unsafe void run_hook(delegate*<void> hook)
 	{
 		hook();
 	}
@@ -146,31 +147,31 @@ internal static partial class Module1
 	/// <summary>
 	/// The domain teardown.
 	/// </summary>
-	internal static unsafe void ny()
+	internal static unsafe void domain_teardown()
 	{
-		run_exit_list(StateBuffer, StateBufferCopy);
-		StateBuffer = null;
-		StateBufferCopy = null;
-		StateSize = 0U;
+		run_exit_list(DomainExitList, DomainExitListEnd);
+		DomainExitList = null;
+		DomainExitListEnd = null;
+		DomainExitListSize = 0U;
 	}
 
-	internal static unsafe void nt()
+	internal static unsafe void process_teardown()
 	{
-		run_exit_list(li, lh);
-		li = null;
-		lh = null;
-		lg = 0U;
+		run_exit_list(ProcessExitList, ProcessExitListEnd);
+		ProcessExitList = null;
+		ProcessExitListEnd = null;
+		ProcessExitListSize = 0U;
 	}
 
 	/// <summary>
 	/// Runs when the last registration goes.
 	/// </summary>
-	internal static unsafe void mz()
+	internal static unsafe void on_last_unload()
 	{
 		set_second_domain_mode_in_progress_to_false();
 		if (should_call_dispose_assemblies_for_default_nihost())
 		{
-			ko = false;
+			DefaultDomainEntered = false;
 			OnProcessExit(null);
 		}
 	}
@@ -179,7 +180,7 @@ internal static partial class Module1
 	/// Stores a GCHandle for the object as a 32-bit word, as construct_handle does. A null object
 	/// leaves the slot zero.
 	/// </summary>
-	internal static unsafe void a(ObjectHandleSlot* slot, object obj)
+	internal static unsafe void store_gc_handle(ObjectHandleSlot* slot, object obj)
 	{
 		if (obj != null)
 		{
@@ -191,12 +192,12 @@ internal static partial class Module1
 	/// <summary>
 	/// Placement new: the object is built in the space given, and that space is returned.
 	/// </summary>
-	internal static unsafe void* a(int* space, void* index, void* size)
+	internal static unsafe void* placement_new(int* space, void* index, void* size)
 	{
 		return space;
 	}
 
-	internal static unsafe void* a(int* space, void* index)
+	internal static unsafe void* placement_new(int* space, void* index)
 	{
 		return space;
 	}

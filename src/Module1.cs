@@ -42,16 +42,16 @@ internal static partial class Module1
 	internal static ResourceHandle UnloadHandle;
 
 	[FixedAddressValueType]
-	internal static uint StateSize;
+	internal static uint DomainExitListSize;
 
 	[FixedAddressValueType]
 	internal static ObjectHandleSlot ObjectSlot;
 
 	[FixedAddressValueType]
-	internal static unsafe void* StateBuffer;
+	internal static unsafe void* DomainExitList;
 
 	[FixedAddressValueType]
-	internal static unsafe void* StateBufferCopy;
+	internal static unsafe void* DomainExitListEnd;
 
 	/// <summary>
 	/// ThisCall passes the first pointer argument as the native object.
@@ -372,7 +372,7 @@ internal static partial class Module1
 		return (sbyte*)(*(int*)((byte*)result + 1084));
 	}
 
-	internal static unsafe void* new_in_place(NativeSession* @this, uint flags)
+	internal static unsafe void* delete_in_place(NativeSession* @this, uint flags)
 	{
 		// Runs the destructor first, then frees the memory only when bit 0 of flags is set. The
 		// returned pointer is the same address, and it is no longer valid once it has been freed.
@@ -409,7 +409,7 @@ internal static partial class Module1
 		return result;
 	}
 
-	internal static unsafe void* new_in_place(NativeJob* @this, uint flags)
+	internal static unsafe void* delete_in_place(NativeJob* @this, uint flags)
 	{
 		// Same pattern as the session overload: destroy, then free only when bit 0 of flags is
 		// set.
@@ -545,12 +545,12 @@ internal static partial class Module1
 
 	internal static unsafe void* new_in_place(void** pp_new_space, void* particular_idx_ptr, void* fn_size_struct_ptr)
 	{
-		return a((int*)pp_new_space, particular_idx_ptr, fn_size_struct_ptr);
+		return placement_new((int*)pp_new_space, particular_idx_ptr, fn_size_struct_ptr);
 	}
 
 	internal static unsafe void* new_in_place(void** pp_new_space, void* particular_idx_ptr)
 	{
-		return a((int*)pp_new_space, particular_idx_ptr);
+		return placement_new((int*)pp_new_space, particular_idx_ptr);
 	}
 
 	internal static unsafe int allocate_space_of_specified_size(NativeReport* report, uint void_ptr, void* fn_size_struct_ptr)
@@ -564,11 +564,12 @@ internal static partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool is_domain_neutral()
+	internal static bool is_default_domain_state_set()
 	{
 		int result;
-		// uint.MaxValue in lv marks the not-set state, and only that value gives false.
-		if (lv == uint.MaxValue)
+		// uint.MaxValue in DefaultDomainState marks the not-set state, and only that value gives
+		// false.
+		if (DefaultDomainState == uint.MaxValue)
 		{
 			result = 0;
 		}
@@ -582,23 +583,23 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool is_default_not_hosted_NI_module()
 	{
-		// True only when lv is exactly 1.
-		return (byte)((lv == 1U) ? 1 : 0) != 0;
+		// True only when DefaultDomainState is exactly 1.
+		return (byte)((DefaultDomainState == 1U) ? 1 : 0) != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool two_default_and_not_hosted_NI_modules()
 	{
-		// True only when lv is exactly 0.
-		return (byte)((lv == 0U) ? 1 : 0) != 0;
+		// True only when DefaultDomainState is exactly 0.
+		return (byte)((DefaultDomainState == 0U) ? 1 : 0) != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool are_module_handles_valid()
 	{
 		int result;
-		// uint.MaxValue in lm marks the not-set state.
-		if (lm == uint.MaxValue)
+		// uint.MaxValue in ModuleHandlesState marks the not-set state.
+		if (ModuleHandlesState == uint.MaxValue)
 		{
 			result = 0;
 		}
@@ -613,7 +614,7 @@ internal static partial class Module1
 	internal static bool are_at_least_2_NI_modules()
 	{
 		int result;
-		if (lv == uint.MaxValue)
+		if (DefaultDomainState == uint.MaxValue)
 		{
 			result = 0;
 		}
@@ -621,14 +622,14 @@ internal static partial class Module1
 		{
 			result = 1;
 		}
-		// Returns true when lv is unset or lm is set. Otherwise it returns true only when lv is
-		// neither 0 nor 1.
+		// Returns true when DefaultDomainState is unset or ModuleHandlesState is set. Otherwise it
+		// returns true only when DefaultDomainState is neither 0 nor 1.
 		if ((byte)result == 0)
 		{
 			return true;
 		}
 		int result2;
-		if (lm == uint.MaxValue)
+		if (ModuleHandlesState == uint.MaxValue)
 		{
 			result2 = 0;
 		}
@@ -641,7 +642,7 @@ internal static partial class Module1
 			return true;
 		}
 		int result3;
-		if ((byte)((lv == 1U) ? 1 : 0) == 0 && (byte)((lv == 0U) ? 1 : 0) == 0)
+		if ((byte)((DefaultDomainState == 1U) ? 1 : 0) == 0 && (byte)((DefaultDomainState == 0U) ? 1 : 0) == 0)
 		{
 			result3 = 1;
 		}
@@ -662,8 +663,9 @@ internal static partial class Module1
 	internal static bool is_secondary_module_host_no_shutdown()
 	{
 		int result;
-		// True when h() holds and kn is clear, or when g() holds, kp is clear and ls is zero.
-		if ((h() && !kn) || (g() && !kp && (int)ls == 0))
+		// True when process_setup_pending() holds and ProcessSetupDone is clear, or when
+		// native_setup_pending() holds, NativeSetupDone is clear and SetupState is zero.
+		if ((process_setup_pending() && !ProcessSetupDone) || (native_setup_pending() && !NativeSetupDone && (int)SetupState == 0))
 		{
 			result = 1;
 		}
@@ -677,7 +679,7 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool should_call_dispose_assemblies_for_default_nihost()
 	{
-		return ko;
+		return DefaultDomainEntered;
 	}
 
 	/// <summary>
@@ -722,7 +724,7 @@ internal static partial class Module1
 	internal static unsafe void default_appdomain_setup_fail_callback(NativeModule* log_file)
 	{
 		write_string((NativeHandle*)log_file, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		mr();
+		setup_default_domain();
 	}
 
 	[DebuggerStepThrough]
@@ -734,24 +736,24 @@ internal static partial class Module1
 
 	internal static void process_exit_hook()
 	{
-		ny();
+		domain_teardown();
 	}
 
 	/// <summary>
-	/// Clears kn and kp. The default domain mode is reset, and ls cleared, only when ky was set,
-	/// and ky is then cleared so this runs once.
+	/// Clears ProcessSetupDone and NativeSetupDone. The default domain mode is reset, and SetupState
+	/// cleared, only when DomainModeSet was set, and DomainModeSet is then cleared so this runs once.
 	/// </summary>
 	internal static unsafe int OnProcessExit(void* sender)
 	{
-		nt();
-		kn = false;
-		if (ky)
+		process_teardown();
+		ProcessSetupDone = false;
+		if (DomainModeSet)
 		{
 			set_default_domain_mode();
-			ls = default(NativeState);
-			ky = false;
+			SetupState = default(NativeState);
+			DomainModeSet = false;
 		}
-		kp = false;
+		NativeSetupDone = false;
 		return 0;
 	}
 
@@ -763,13 +765,13 @@ internal static partial class Module1
 		// caller through, so a second unload notification cannot run cleanup again.
 		if (RegistrationCount != 0 && Interlocked.Exchange(ref ReentryFlag, 1) == 0)
 		{
-			// The counter is decremented before cleanup, and mz runs only when this caller brought
-			// the count to zero.
-			bool flag = Interlocked.Decrement(ref kq) == 0;
-			ny();
+			// The counter is decremented before cleanup, and on_last_unload runs only when this caller
+			// brought the count to zero.
+			bool flag = Interlocked.Decrement(ref LiveRegistrations) == 0;
+			domain_teardown();
 			if (flag)
 			{
-				mz();
+				on_last_unload();
 			}
 		}
 	}
@@ -782,11 +784,11 @@ internal static partial class Module1
 		{
 			// Mirrors on_domain_unload for the failure path. Any exception raised during cleanup
 			// is reported together with the one that stopped shutdown, instead of escaping.
-			bool flag = Interlocked.Decrement(ref kq) == 0;
+			bool flag = Interlocked.Decrement(ref LiveRegistrations) == 0;
 			process_exit_hook();
 			if (flag)
 			{
-				mz();
+				on_last_unload();
 			}
 		}
 		catch (Exception ex)
@@ -816,12 +818,12 @@ internal static partial class Module1
 			}
 			finally
 			{
-				Interlocked.Increment(ref kq);
+				Interlocked.Increment(ref LiveRegistrations);
 				// The flag records that the counter was raised, so the failure path decrements it
 				// only in that case and the count stays balanced.
 				flag = true;
 			}
-			c(logfile_m_value);
+			run_setup_steps(logfile_m_value);
 		}
 		catch (Exception exceptionPreventingShutdown)
 		{
@@ -895,51 +897,52 @@ internal static partial class Module1
 
 	internal static unsafe void _register_execute_startup_hook()
 	{
-		a((delegate*<void>)(&c));
+		run_hook((delegate*<void>)(&module_start));
 	}
 
 	[DebuggerStepThrough]
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool is_default_hosted_NI_module()
 	{
-		// Calls nb only when lv is not set yet, then reads it again so the result reflects that setup.
-		if (!is_domain_neutral())
+		// Calls set_default_domain_state only when DefaultDomainState is not set yet, then reads it
+		// again so the result reflects that setup.
+		if (!is_default_domain_state_set())
 		{
-			nb();
+			set_default_domain_state();
 		}
-		return is_domain_neutral();
+		return is_default_domain_state_set();
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe int init_NIHost_two_NI()
+	internal static unsafe int init_process_exit_list()
 	{
 		bool flag = true;
 		int result = 0;
 		if (is_default_hosted_NI_module() == flag)
 		{
 			// 128 bytes holds 32 four-byte pointer slots, which matches the count of 32 stored in
-			// lg.
+			// ProcessExitListSize.
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			li = (delegate*<void>*)intPtr.ToPointer();
-			lh = li;
-			lg = 32U;
+			ProcessExitList = (delegate*<void>*)intPtr.ToPointer();
+			ProcessExitListEnd = ProcessExitList;
+			ProcessExitListSize = 32U;
 			result = 1;
 		}
 		return result;
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe int init_NIHost_two_NI_2()
+	internal static unsafe int init_domain_exit_list()
 	{
-		// Unlike init_NIHost_two_NI, this returns 1 whether or not the buffer was allocated.
+		// Unlike init_process_exit_list, this returns 1 whether or not the buffer was allocated.
 		bool flag = true;
 		if (is_default_hosted_NI_module() == flag)
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			StateBuffer = (delegate*<void>*)intPtr.ToPointer();
-			StateBufferCopy = StateBuffer;
+			DomainExitList = (delegate*<void>*)intPtr.ToPointer();
+			DomainExitListEnd = DomainExitList;
 			// 32 slots of 4 bytes each fill the 128 bytes allocated above.
-			StateSize = 32U;
+			DomainExitListSize = 32U;
 		}
 		return 1;
 	}
@@ -948,7 +951,7 @@ internal static partial class Module1
 	internal static unsafe void store_object_in_gc_handle(ObjectHandleSlot* @this, object obj)
 	{
 		*(int*)@this = 0;
-		a(@this, obj);
+		store_gc_handle(@this, obj);
 	}
 
 	[DebuggerStepThrough]

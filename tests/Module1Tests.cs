@@ -117,37 +117,38 @@ public unsafe class Module1Tests
 	}
 
 	[Fact]
-	public void HostStatePredicatesReadLvAndLm()
+	public void HostStatePredicatesReadTheDomainAndHandleStates()
 	{
-		uint lv = Module1.lv, lm = Module1.lm;
+		uint domainState = Module1.DefaultDomainState, handlesState = Module1.ModuleHandlesState;
 		try
 		{
-			// is_domain_neutral, is_default_not_hosted_NI_module, two_default_and_not_hosted_NI_modules,
-			// are_at_least_2_NI_modules for lv not set, 0, 1 and 2, with lm not set.
+			// is_default_domain_state_set, is_default_not_hosted_NI_module,
+			// two_default_and_not_hosted_NI_modules, are_at_least_2_NI_modules for DefaultDomainState
+			// not set, 0, 1 and 2, with ModuleHandlesState not set.
 			var expected = new[] { new[] { false, false, false, true }, new[] { true, false, true, false }, new[] { true, true, false, false }, new[] { true, false, false, true } };
 			var values = new[] { uint.MaxValue, 0U, 1U, 2U };
 			for (int i = 0; i < values.Length; i++)
 			{
-				Module1.lv = values[i];
-				Assert.Equal(expected[i], new[] { Module1.is_domain_neutral(), Module1.is_default_not_hosted_NI_module(), Module1.two_default_and_not_hosted_NI_modules(), Module1.are_at_least_2_NI_modules() });
+				Module1.DefaultDomainState = values[i];
+				Assert.Equal(expected[i], new[] { Module1.is_default_domain_state_set(), Module1.is_default_not_hosted_NI_module(), Module1.two_default_and_not_hosted_NI_modules(), Module1.are_at_least_2_NI_modules() });
 			}
 			Assert.False(Module1.are_module_handles_valid());
-			Module1.lm = 0;
+			Module1.ModuleHandlesState = 0;
 			Assert.True(Module1.are_module_handles_valid());
 			Assert.True(Module1.are_at_least_2_NI_modules());
 
 			Assert.True(Module1.is_secondary_module_host_no_shutdown());
-			Assert.Equal(1, Module1.init_NIHost_two_NI());
-			Assert.Equal(32U, Module1.lg);
-			Module1.init_NIHost_two_NI_2();
+			Assert.Equal(1, Module1.init_process_exit_list());
+			Assert.Equal(32U, Module1.ProcessExitListSize);
+			Module1.init_domain_exit_list();
 			Assert.False(Module1.is_secondary_module_host_no_shutdown());
 		}
 		finally
 		{
-			Module1.nt();
-			Module1.ny();
-			Module1.lv = lv;
-			Module1.lm = lm;
+			Module1.process_teardown();
+			Module1.domain_teardown();
+			Module1.DefaultDomainState = domainState;
+			Module1.ModuleHandlesState = handlesState;
 		}
 	}
 
@@ -158,34 +159,34 @@ public unsafe class Module1Tests
 		{
 			Module1._register_execute_startup_hook();
 			Assert.Equal(1, Module1.RegistrationCount);
-			Assert.Equal(1, Module1.kq);
-			Assert.True(Module1.StateBuffer != null && Module1.li != null);
+			Assert.Equal(1, Module1.LiveRegistrations);
+			Assert.True(Module1.DomainExitList != null && Module1.ProcessExitList != null);
 
 			// Native code puts its exit functions in the domain exit list.
 			delegate*<void> exit = &CountExit;
-			*(IntPtr*)Module1.StateBufferCopy = (IntPtr)exit;
-			Module1.StateBufferCopy = (IntPtr*)Module1.StateBufferCopy + 1;
+			*(IntPtr*)Module1.DomainExitListEnd = (IntPtr)exit;
+			Module1.DomainExitListEnd = (IntPtr*)Module1.DomainExitListEnd + 1;
 			exitCalls = 0;
 
 			Module1.on_domain_unload(null, EventArgs.Empty);
 			Assert.Equal(1, exitCalls);
 			Assert.Equal(0, Module1.RegistrationCount);
-			Assert.Equal(0, Module1.kq);
-			Assert.True(Module1.StateBuffer == null && Module1.li == null);
-			Assert.False(Module1.kn || Module1.kp || Module1.ky);
+			Assert.Equal(0, Module1.LiveRegistrations);
+			Assert.True(Module1.DomainExitList == null && Module1.ProcessExitList == null);
+			Assert.False(Module1.ProcessSetupDone || Module1.NativeSetupDone || Module1.DomainModeSet);
 
 			Module1.on_domain_unload(null, EventArgs.Empty);
-			Assert.Equal(0, Module1.kq);
+			Assert.Equal(0, Module1.LiveRegistrations);
 
 			// With no registration an unload does nothing.
 			Module1.set_check_not_in_special_domain_to_false();
-			Module1.kq = 1;
+			Module1.LiveRegistrations = 1;
 			Module1.on_domain_unload(null, EventArgs.Empty);
-			Assert.Equal(1, Module1.kq);
+			Assert.Equal(1, Module1.LiveRegistrations);
 		}
 		finally
 		{
-			Module1.kq = 0;
+			Module1.LiveRegistrations = 0;
 			Module1.set_check_not_in_special_domain_to_false();
 		}
 	}
@@ -195,10 +196,10 @@ public unsafe class Module1Tests
 	{
 		Module1._register_execute_startup_hook();
 		Module1.process_exit_hook_failed(null, new Exception("stopped"));
-		Assert.Equal(0, Module1.kq);
+		Assert.Equal(0, Module1.LiveRegistrations);
 		Assert.Equal(0, Module1.RegistrationCount);
-		Assert.True(Module1.StateBuffer == null && Module1.li == null);
-		Assert.False(Module1.kn || Module1.kp || Module1.ky);
+		Assert.True(Module1.DomainExitList == null && Module1.ProcessExitList == null);
+		Assert.False(Module1.ProcessSetupDone || Module1.NativeSetupDone || Module1.DomainModeSet);
 	}
 
 	[Fact]
