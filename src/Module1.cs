@@ -379,9 +379,9 @@ internal static partial class Module1
 		destroy_session(@this);
 		if ((flags & 1U) != 0U)
 		{
-			free_memory((void*)@this);
+			free_memory(@this);
 		}
-		return (void*)@this;
+		return @this;
 	}
 
 	internal static unsafe sbyte* channel_c_str(NativeChannel* @this)
@@ -416,9 +416,9 @@ internal static partial class Module1
 		destroy_job(@this);
 		if ((flags & 1U) != 0U)
 		{
-			free_memory((void*)@this);
+			free_memory(@this);
 		}
-		return (void*)@this;
+		return @this;
 	}
 
 	internal static unsafe void release_storage(NativeRecord* @this)
@@ -471,7 +471,7 @@ internal static partial class Module1
 
 	internal static unsafe void vector_deallocate(NativeSlots* @this, NativeSlot2** items, uint count)
 	{
-		free_memory((void*)items);
+		free_memory(items);
 	}
 
 	internal static unsafe void vector_push_back(NativeSlot2** @this, NativeSlot2** list_of_digits, NativeSlots* range_implicit_count_vector)
@@ -566,91 +566,46 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool is_default_domain_state_set()
 	{
-		int result;
 		// uint.MaxValue in DefaultDomainState marks the not-set state, and only that value gives
 		// false.
-		if (DefaultDomainState == uint.MaxValue)
-		{
-			result = 0;
-		}
-		else
-		{
-			result = 1;
-		}
-		return (byte)result != 0;
+		return DefaultDomainState != uint.MaxValue;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool is_default_not_hosted_NI_module()
 	{
 		// True only when DefaultDomainState is exactly 1.
-		return (byte)((DefaultDomainState == 1U) ? 1 : 0) != 0;
+		return DefaultDomainState == 1U;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool two_default_and_not_hosted_NI_modules()
 	{
 		// True only when DefaultDomainState is exactly 0.
-		return (byte)((DefaultDomainState == 0U) ? 1 : 0) != 0;
+		return DefaultDomainState == 0U;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool are_module_handles_valid()
 	{
-		int result;
 		// uint.MaxValue in ModuleHandlesState marks the not-set state.
-		if (ModuleHandlesState == uint.MaxValue)
-		{
-			result = 0;
-		}
-		else
-		{
-			result = 1;
-		}
-		return (byte)result != 0;
+		return ModuleHandlesState != uint.MaxValue;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool are_at_least_2_NI_modules()
 	{
-		int result;
-		if (DefaultDomainState == uint.MaxValue)
-		{
-			result = 0;
-		}
-		else
-		{
-			result = 1;
-		}
 		// Returns true when DefaultDomainState is unset or ModuleHandlesState is set. Otherwise it
 		// returns true only when DefaultDomainState is neither 0 nor 1.
-		if ((byte)result == 0)
+		if (DefaultDomainState == uint.MaxValue)
 		{
 			return true;
 		}
-		int result2;
-		if (ModuleHandlesState == uint.MaxValue)
-		{
-			result2 = 0;
-		}
-		else
-		{
-			result2 = 1;
-		}
-		if ((byte)result2 != 0)
+		if (ModuleHandlesState != uint.MaxValue)
 		{
 			return true;
 		}
-		int result3;
-		if ((byte)((DefaultDomainState == 1U) ? 1 : 0) == 0 && (byte)((DefaultDomainState == 0U) ? 1 : 0) == 0)
-		{
-			result3 = 1;
-		}
-		else
-		{
-			result3 = 0;
-		}
-		return (byte)result3 != 0;
+		return DefaultDomainState != 1U && DefaultDomainState != 0U;
 	}
 
 	internal static unsafe int pin_and_return_int32(void* input)
@@ -662,18 +617,10 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool is_secondary_module_host_no_shutdown()
 	{
-		int result;
 		// True when process_setup_pending() holds and ProcessSetupDone is clear, or when
-		// native_setup_pending() holds, NativeSetupDone is clear and SetupState is zero.
-		if ((process_setup_pending() && !ProcessSetupDone) || (native_setup_pending() && !NativeSetupDone && (int)SetupState == 0))
-		{
-			result = 1;
-		}
-		else
-		{
-			result = 0;
-		}
-		return (byte)result != 0;
+		// native_setup_pending() holds, NativeSetupDone is clear and SetupState is NotStarted.
+		return (process_setup_pending() && !ProcessSetupDone)
+			|| (native_setup_pending() && !NativeSetupDone && SetupState == NativeState.NotStarted);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -897,7 +844,7 @@ internal static partial class Module1
 
 	internal static unsafe void _register_execute_startup_hook()
 	{
-		run_hook((delegate*<void>)(&module_start));
+		run_hook(&module_start);
 	}
 
 	[DebuggerStepThrough]
@@ -916,14 +863,13 @@ internal static partial class Module1
 	[DebuggerStepThrough]
 	internal static unsafe int init_process_exit_list()
 	{
-		bool flag = true;
 		int result = 0;
-		if (is_default_hosted_NI_module() == flag)
+		if (is_default_hosted_NI_module())
 		{
 			// 128 bytes holds 32 four-byte pointer slots, which matches the count of 32 stored in
 			// ProcessExitListSize.
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			ProcessExitList = (delegate*<void>*)intPtr.ToPointer();
+			ProcessExitList = intPtr.ToPointer();
 			ProcessExitListEnd = ProcessExitList;
 			ProcessExitListSize = 32U;
 			result = 1;
@@ -935,11 +881,10 @@ internal static partial class Module1
 	internal static unsafe int init_domain_exit_list()
 	{
 		// Unlike init_process_exit_list, this returns 1 whether or not the buffer was allocated.
-		bool flag = true;
-		if (is_default_hosted_NI_module() == flag)
+		if (is_default_hosted_NI_module())
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			DomainExitList = (delegate*<void>*)intPtr.ToPointer();
+			DomainExitList = intPtr.ToPointer();
 			DomainExitListEnd = DomainExitList;
 			// 32 slots of 4 bytes each fill the 128 bytes allocated above.
 			DomainExitListSize = 32U;
