@@ -825,13 +825,13 @@ internal static partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe NativeHandle* write_string(NativeHandle* @this, string wh)
+	internal static unsafe NativeHandle* write_string(NativeHandle* @this, string text)
 	{
 		IntPtr value = new IntPtr(*(int*)@this);
 		GCHandle gchandle = (GCHandle)value;
 		// Replaces the handle's target. The previous string becomes collectable unless it is held
 		// elsewhere.
-		gchandle.Target = wh;
+		gchandle.Target = text;
 		return @this;
 	}
 
